@@ -1,0 +1,4 @@
+namespace Agilent.TMFramework.InstrumentIO.Tracing
+{
+	public delegate void SelectedParameterIndexChangedEventHandler(object source, SelectedParameterIndexChangedEventArgs args);
+}
