@@ -1,19 +1,182 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
+using System.Xml;
 using Xunit;
 
 namespace Agilent.TMFramework.InstrumentIO.Tracing.Tests
 {
-	public class JobTests
+	public class JobTests : IDisposable
 	{
-		[Fact]
-		public void OpensTraceWithRows()
+		const string SharedName = "/dev/shm/Agilent_Shared_Trace_Memory_{924EF5BF-0D81-4b68-8814-362239404D5C}";
+		string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+		MainForm form;
+
+		MainForm Start()
 		{
-			string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-			MainForm form = new MainForm(Path.Combine(dir, "settings.xml"), null);
-			Assert.NotNull(form.monitor);
-			form.Dispose();
+			form = new MainForm(Path.Combine(dir, "settings.xml"), null);
+			form.Show();
+			return form;
+		}
+
+		public void Dispose()
+		{
+			if (form != null && !form.IsDisposed)
+				form.Close();
+		}
+
+		/// <summary>The events of the sample events file, fed as the trace-event source does.</summary>
+		static void Feed(MainForm f, params int[] which)
+		{
+			XmlDocument doc = new XmlDocument();
+			doc.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs/sample-events.xml"));
+			XmlNodeList events = doc.DocumentElement.SelectNodes("Event");
+			foreach (int i in which)
+			{
+				XmlElement evt = (XmlElement)events[i];
+				IviEventInfo info = new IviEventInfo();
+				info.m_roleName = evt.GetAttribute("RoleName");
+				info.m_eventCode = int.Parse(evt.GetAttribute("EventCode"));
+				List<string> parms = new List<string>();
+				foreach (XmlElement p in evt.SelectNodes("Parameter"))
+					parms.Add(p.OuterXml);
+				f.AddTraceEvent(evt.FirstChild.OuterXml, parms.ToArray(), info);
+			}
+		}
+
+		static readonly int[] All = { 0, 1, 2, 3, 4, 5, 6, 7 };
+
+		static T Find<T>(MainForm f, string name) where T : Control
+		{
+			return (T)f.monitor.Controls.Find(name, true)[0];
+		}
+
+		static List<string> Rows(MainForm f)
+		{
+			List<string> rows = new List<string>();
+			foreach (ListViewItem item in Find<ListView>(f, "lvMessages").Items)
+			{
+				string row = "";
+				foreach (ListViewItem.ListViewSubItem sub in item.SubItems)
+					row += sub.Text + "|";
+				rows.Add(row + item.ImageIndex);
+			}
+			return rows;
+		}
+
+		[Fact]
+		public void LiveEventsShowMergedRowsInTimeOrder()
+		{
+			Feed(Start(), All);
+			List<string> rows = Rows(form);
+			Assert.Equal(4, rows.Count);
+			Assert.Contains("viOpenDefaultRM", rows[0]);
+			Assert.Contains("|viRead|", rows[2]);
+			Assert.Contains("|4.120|", rows[2]);
+			Assert.EndsWith("|3", rows[2]);
+			Assert.Contains("|viClose|", rows[3]);
+			Assert.EndsWith("|2", rows[3]);
+		}
+
+		[Fact]
+		public void SelectedCallShowsTitleParametersAndBuffer()
+		{
+			Feed(Start(), All);
+			ListViewItem row = Find<ListView>(form, "lvMessages").Items[2];
+			row.Focused = true;
+			row.Selected = true;
+			Assert.Contains("viRead", Find<GroupBox>(form, "grpFunctionDetail").Text);
+			Assert.Equal(5, Find<ListView>(form, "lvParameters").Items.Count);
+			ListView outBuffer = Find<ListView>(form, "lvOutBuffer");
+			Assert.NotEmpty(outBuffer.Items);
+			Assert.StartsWith("41 43 4D 45", outBuffer.Items[0].SubItems[1].Text.Trim().ToUpper());
+			Assert.StartsWith("ACME,DMM100", outBuffer.Items[0].SubItems[2].Text);
+		}
+
+		[Fact]
+		public void SavedTraceOpensToSameRowsAndClearEmpties()
+		{
+			Feed(Start(), All);
+			List<string> before = Rows(form);
+			Directory.CreateDirectory(dir);
+			string path = Path.Combine(dir, "trace.xml");
+			form.SaveTrace(path);
+			form.ClearTrace();
+			Assert.Empty(Rows(form));
+			Assert.Equal(0, form.traceEvents.Count);
+			Assert.Equal(0, form.lookUpTable.Count);
+			form.OpenTrace(path);
+			Assert.Equal(before, Rows(form));
+		}
+
+		[Fact]
+		public void TraceSwitchAndSettingsLastPastExit()
+		{
+			Start();
+			byte[] mem = File.ReadAllBytes(SharedName);
+			Assert.Equal(20020226, BitConverter.ToInt32(mem, 0));
+			Assert.Equal(1, mem[4]);
+			Assert.Equal(1, mem[5]);
+			Find<ListView>(form, "lvMessages").Columns[4].Width = 333;
+			form.Close();
+			mem = File.ReadAllBytes(SharedName);
+			Assert.Equal(0, mem[4]);
+			Assert.Equal(0, mem[5]);
+			Start();
+			Assert.Equal(333, Find<ListView>(form, "lvMessages").Columns[4].Width);
+		}
+
+		[Fact]
+		public void ListIsTrimmedToMaxDisplayItems()
+		{
+			IOMonitorSettings settings = new IOMonitorSettings();
+			settings.MaxDisplayItems = 2;
+			settings.Save(Path.Combine(dir, "settings.xml"));
+			Feed(Start(), All);
+			List<string> rows = Rows(form);
+			Assert.Equal(2, rows.Count);
+			Assert.Contains("|viClose|", rows[1]);
+		}
+
+		[Fact]
+		public void EnterEventsAreKeptInTimeOrder()
+		{
+			Feed(Start(), 3, 2, 0);
+			Assert.Contains("viWrite", form.traceEvents.Item(1).ApiName);
+			Assert.Contains("viRead", form.traceEvents.Item(2).ApiName);
+			Assert.Contains("|viWrite|", Rows(form)[1]);
+		}
+
+		[Fact]
+		public void ExitWithoutEnterIsDropped()
+		{
+			Feed(Start(), 1, 5);
+			Assert.Empty(Rows(form));
+			Assert.Equal(0, form.traceEvents.Count);
+		}
+
+		[Fact]
+		public void XmlWithoutTraceSourceIsIgnored()
+		{
+			TraceEventCollection events = new TraceEventCollection();
+			int pos = -1;
+			Assert.Null(events.AddXmlData("<Method_Enter MethodName=\"viClear\" Timestamp=\"10:00:00.0000001\" />", ref pos));
+			Assert.Equal(-1, pos);
+			Assert.NotNull(events.AddXmlData("<Method_Enter TraceSource=\"Agilent VISA\" MethodName=\"viClear\" Timestamp=\"10:00:00.0000001\" />", ref pos));
+			Assert.Equal(0, pos);
+		}
+
+		[Fact]
+		public void HelpIsFoundOnlyForKnownLayers()
+		{
+			TraceEventCollection events = new TraceEventCollection();
+			string prefix = "p", suffix = "s", file = "f";
+			Assert.False(events.HelpAvailableFor("Other", ref prefix, ref suffix, ref file));
+			Assert.Equal("f", file);
+			Assert.True(events.HelpAvailableFor("Agilent VISA", ref prefix, ref suffix, ref file));
+			Assert.Equal("visa.chm", file);
+			Assert.Equal(4, events.SupportedLayerInfos.Length);
 		}
 	}
 }
