@@ -91,7 +91,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing.Tests
 			ListView outBuffer = Find<ListView>(form, "lvOutBuffer");
 			Assert.NotEmpty(outBuffer.Items);
 			Assert.StartsWith("41 43 4D 45", outBuffer.Items[0].SubItems[1].Text.Trim().ToUpper());
-			Assert.StartsWith("ACME,DMM100", outBuffer.Items[0].SubItems[2].Text);
+			Assert.Equal("ACME,DMM", outBuffer.Items[0].SubItems[2].Text);
 		}
 
 		[Fact]
