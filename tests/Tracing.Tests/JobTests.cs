@@ -72,6 +72,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing.Tests
 			List<string> rows = Rows(form);
 			Assert.Equal(4, rows.Count);
 			Assert.Contains("viOpenDefaultRM", rows[0]);
+			Assert.Contains("|1.830|", rows[1]);
 			Assert.Contains("|viRead|", rows[2]);
 			Assert.Contains("|4.120|", rows[2]);
 			Assert.EndsWith("|3", rows[2]);
