@@ -44,10 +44,10 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
 		/// </summary>
 		private bool _updatingMessages = false;
 		/// <summary>
-		/// Row of the last focused message, kept so the parameter handlers can look up that
-		/// message's id.
+		/// Id of the last focused message, kept so the parameter handlers can look up that
+		/// message.
 		/// </summary>
-		private int _currentSelectionIndex = 0;
+		private string _currentSelectionId = string.Empty;
 		/// <summary>
 		/// Set by inserts, updates and removals that change the message list; only the property
 		/// setter clears it.
@@ -265,7 +265,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
 			if (this._settings == null)
 				return;
 			//record the actual settings in the settings object
-			this._settings.MessageListViewHeight = this.MessageListViewHeight-20;
+			this._settings.MessageListViewHeight = this.MessageListViewHeight;
 			this._settings.ParameterListViewWidth = this.ParameterListViewWidth;
 			this._settings.MessageListColumnWidths.Clear();
 			
@@ -477,8 +477,8 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
 			{
 				if (lvMessages.FocusedItem.Index >= 0)
 				{
-					this._currentSelectionIndex = lvMessages.FocusedItem.Index;
-					string uniqueMessageId = lvMessages.Items[_currentSelectionIndex].SubItems[8].Text;
+					this._currentSelectionId = lvMessages.FocusedItem.SubItems[8].Text;
+					string uniqueMessageId = _currentSelectionId;
 					SelectedMessageIndexChangedEventArgs evtArgs = new SelectedMessageIndexChangedEventArgs(uniqueMessageId);
 					// The handler fills evtArgs with a title and the parameter items, and these
 					// are read back after the call returns.
@@ -519,7 +519,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
 				// item 1.
 				string parameterName = (lvParameters.FocusedItem.SubItems[1].Text);
 
-				string uniqueMessageId = lvMessages.Items[_currentSelectionIndex].SubItems[8].Text;
+				string uniqueMessageId = _currentSelectionId;
 				SelectedParameterIndexChangedEventArgs evtArgs = new SelectedParameterIndexChangedEventArgs(uniqueMessageId, parameterName);
 				this.SelectedParameterIndexChanged(this, evtArgs);
 				
@@ -535,8 +535,8 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
 				if (evtArgs.isOutBuffer)
 					this.UpdateBufferDetailListView(evtArgs.outBufferData, false);
 
-				// Each buffer update above clears all three detail lists; this call then arranges
-				// the panels for the flags.
+				// Each buffer update above fills its own list; this call then arranges the panels
+				// for the flags.
 				this.SelectBufferListView(evtArgs.isInBuffer, evtArgs.isOutBuffer);
 			}
 		}
@@ -630,7 +630,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
 
 				string parameterName = (lvParameters.FocusedItem.SubItems[1].Text);
 
-				string uniqueMessageId = lvMessages.Items[_currentSelectionIndex].SubItems[8].Text;
+				string uniqueMessageId = _currentSelectionId;
 				SelectedParameterIndexChangedEventArgs evtArgs = new SelectedParameterIndexChangedEventArgs(uniqueMessageId, parameterName);
 				this.SelectedParameterIndexChanged(this, evtArgs);
 				
@@ -677,7 +677,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
 			if (!isInBuffer)
 				lv = this.lvOutBuffer;
 
-			this.ClearParamBufferListViews();
+			lv.Items.Clear();
 			int cnt = bufferData.Length;
 			if (cnt < 1)
 				return;

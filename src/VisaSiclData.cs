@@ -209,10 +209,13 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
                         XmlNode sibling   =   n.NextSibling;
                         if( null != sibling  &&  sibling.HasChildNodes  &&  sibling.Name.ToLower().CompareTo("outvalue") == 0 )
                         {
-                            string xml   = n.OuterXml;
+                            string xml   = sibling.OuterXml;
                             xmlDoc.LoadXml( xml );
                             XmlNodeList valnodes   =   xmlDoc.GetElementsByTagName( "Element" );
-                            GetParamValues( valnodes );
+                            VisaSiclParam outParm   =   new VisaSiclParam();
+                            outParm.UnpackParm( pos, elm, AgilentTraceEvent.MethodExit );
+                            outParm.GetParamValues( valnodes );
+                            Merge( outParm );
                         }
                     }
                     else
@@ -445,19 +448,19 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
                         m_hasArrayData  =   true;
                         if( exitParm.m_hasBinHexData )
                         {
-                            m_outBinHexData =   exitParm.m_binHexData;
+                            m_outBinHexData =   exitParm.m_outBinHexData;
                             m_hasBinHexData =   true;
                         }
                         else
                         {
-                            m_outArrayValues    =   exitParm.m_arrayValues;
+                            m_outArrayValues    =   exitParm.m_inOutArrayValues[1];
                             m_inOutArrayValues[1]   =   m_outArrayValues;
                         }
                     }
                     else
                     {
                         m_outParamValueString   =   exitParm.m_paramValueString;
-                        m_inOutValueString[1]    =  exitParm.m_inOutValueString[0];
+                        m_inOutValueString[1]    =  exitParm.m_inOutValueString[1];
                         m_arrayCountMap =   0; // clear all previoous array state
                     }
                     m_isOutParam    =   exitParm.m_isOutParam;
@@ -1031,12 +1034,12 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
                 if( vsp.m_hasBinHexData )
                 {
                     writer.WriteStartElement( "Element" );
-                    writer.WriteAttributeString( "BinHexValue", vsp.BinHexValue );
+                    writer.WriteAttributeString( "BinHexValue", vsp.IsInParam && vsp.IsOutParam ? vsp.GetBinHexData( inOrOut ) : vsp.BinHexValue );
                     writer.WriteEndElement();
                 }
                 else
                 {
-                    string[] eVals  =   vsp.ArrayData;
+                    string[] eVals  =   vsp.IsInParam && vsp.IsOutParam ? vsp.GetArrayData( inOrOut ) : vsp.ArrayData;
                     if( (eVals != null)  &&  eVals.Length > 0 )
                     {
                         foreach( string val in eVals )
@@ -1059,6 +1062,8 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
                 {
                     if( vsp.IsOutParam  &&  vsp.HasReturnValue )
                         valAsText   =   vsp.m_retVal.ToString();
+                    else if( vsp.IsInParam  &&  vsp.IsOutParam )
+                        valAsText   =   vsp.ParamValueString( inOrOut );
                     else if( vsp.IsInParam )
                         valAsText   =   vsp.ParamValueString( (int)ParmConst.EnterParmIndex);
                     else

@@ -31,6 +31,11 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing.Tests
 		{
 			XmlDocument doc = new XmlDocument();
 			doc.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs/sample-events.xml"));
+			Feed(f, doc, which);
+		}
+
+		static void Feed(MainForm f, XmlDocument doc, params int[] which)
+		{
 			XmlNodeList events = doc.DocumentElement.SelectNodes("Event");
 			foreach (int i in which)
 			{
@@ -96,6 +101,66 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing.Tests
 		}
 
 		[Fact]
+		public void ParameterClickAfterTrimShowsItsOwnMessage()
+		{
+			IOMonitorSettings settings = new IOMonitorSettings();
+			settings.MaxDisplayItems = 2;
+			settings.Save(Path.Combine(dir, "settings.xml"));
+			Feed(Start(), 0, 1, 2, 4);
+			ListViewItem row = Find<ListView>(form, "lvMessages").Items[1];
+			row.Focused = true;
+			row.Selected = true;
+			Feed(form, 3, 5);
+			ListView parameters = Find<ListView>(form, "lvParameters");
+			parameters.Items[1].Selected = false;
+			parameters.Items[1].Focused = true;
+			parameters.Items[1].Selected = true;
+			ListView inBuffer = Find<ListView>(form, "lvInBuffer");
+			Assert.NotEmpty(inBuffer.Items);
+			Assert.StartsWith("2A 49 44 4E", inBuffer.Items[0].SubItems[1].Text.Trim().ToUpper());
+		}
+
+		const string InOutCall = @"<Events>
+  <Event RoleName=""IOApp|Agilent VISA"" EventCode=""1"">
+    <Method_Enter MethodName=""viQuery"" Timestamp=""134425800000060000"" AppName=""IOApp.exe"" ProcessID=""1200"" ThreadID=""7"" Address=""GPIB0::22::INSTR"" ParamCount=""3"" />
+    <Parameter Name=""buf"" InParam=""true"" OutParam=""true"" RetVal=""false"" ParamType=""Array_ViByte""><Element BinHexValue=""2a4944"" /></Parameter>
+    <Parameter Name=""count"" InParam=""true"" OutParam=""true"" RetVal=""false"" ParamType=""ViUInt32""><Element Value=""3"" /></Parameter>
+    <Parameter Name=""return"" InParam=""false"" OutParam=""true"" RetVal=""true"" ParamType=""ViStatus"" />
+  </Event>
+  <Event RoleName=""IOApp|Agilent VISA"" EventCode=""2"">
+    <Method_Exit MethodName=""viQuery"" Timestamp=""134425800000060000"" AppName=""IOApp.exe"" ProcessID=""1200"" ThreadID=""7"" Address=""GPIB0::22::INSTR"" ParamCount=""3"" ElapsedNS=""1000000"" />
+    <Parameter Name=""buf"" InParam=""true"" OutParam=""true"" RetVal=""false"" ParamType=""Array_ViByte""><Element BinHexValue=""41434d45"" /></Parameter>
+    <Parameter Name=""count"" InParam=""true"" OutParam=""true"" RetVal=""false"" ParamType=""ViUInt32""><Element Value=""4"" /></Parameter>
+    <Parameter Name=""return"" InParam=""false"" OutParam=""true"" RetVal=""true"" ParamType=""ViStatus""><Element Value=""0"" /></Parameter>
+  </Event>
+</Events>";
+
+		static void AssertInAndOutShown(MainForm f)
+		{
+			ListViewItem row = Find<ListView>(f, "lvMessages").Items[0];
+			row.Focused = true;
+			row.Selected = true;
+			Assert.Equal("3/4", Find<ListView>(f, "lvParameters").Items[1].SubItems[3].Text);
+			Assert.StartsWith("2A 49 44", Find<ListView>(f, "lvInBuffer").Items[0].SubItems[1].Text.Trim().ToUpper());
+			Assert.StartsWith("41 43 4D 45", Find<ListView>(f, "lvOutBuffer").Items[0].SubItems[1].Text.Trim().ToUpper());
+		}
+
+		[Fact]
+		public void InOutParameterKeepsBothValuesThroughSaveAndOpen()
+		{
+			XmlDocument doc = new XmlDocument();
+			doc.LoadXml(InOutCall);
+			Feed(Start(), doc, 0, 1);
+			AssertInAndOutShown(form);
+			Directory.CreateDirectory(dir);
+			string path = Path.Combine(dir, "trace.xml");
+			form.SaveTrace(path);
+			form.ClearTrace();
+			form.OpenTrace(path);
+			AssertInAndOutShown(form);
+		}
+
+		[Fact]
 		public void SavedTraceOpensToSameRowsAndClearEmpties()
 		{
 			Feed(Start(), All);
@@ -120,13 +185,16 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing.Tests
 			Assert.Equal(1, mem[4]);
 			Assert.Equal(1, mem[5]);
 			Find<ListView>(form, "lvMessages").Columns[4].Width = 333;
+			int height = form.monitor.MessageListViewHeight;
 			form.Close();
 			mem = File.ReadAllBytes(SharedName);
 			Assert.Equal(0, mem[4]);
 			Assert.Equal(0, mem[5]);
+			Assert.Equal(height, IOMonitorSettings.Load(Path.Combine(dir, "settings.xml")).MessageListViewHeight);
 			Start();
 			Assert.Equal(333, Find<ListView>(form, "lvMessages").Columns[4].Width);
 		}
+
 
 		[Fact]
 		public void ListIsTrimmedToMaxDisplayItems()
