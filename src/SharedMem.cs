@@ -16,6 +16,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
 		private static int m_memPointer		= 0;
 		private static bool m_locked		= false;
 		private static Mutex m_memLock		= null;
+		private static int m_instanceCount	= 0;
 
 		/// <summary>
 		/// SharedMemConstants represents constant values for shared memory APIs.
@@ -170,6 +171,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
 		/// </summary>
 		public SharedMem()
 		{
+			Interlocked.Increment(ref m_instanceCount);
 			m_memLock		= new Mutex(false,"Agilent_Shared_Trace_Mutex_{924EF5BF-0D81-4b68-8814-362239404D5C}");
 
 			if (null != m_memLock && m_memLock.WaitOne(4000,true)) 
@@ -185,27 +187,30 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
 						ShareMemConst.GloballySharedName);
 				}
 
-				if (0!=m_memHandle) 
+				if (0!=m_memHandle && 0==m_memPointer) 
 				{
 					m_memPointer	= WIN32API.MapViewOfFile(m_memHandle,ShareMemConst.FileMapWrite,0,0,0);
 				}
 			}
+
+            if(m_locked)
+            {
+                m_memLock.ReleaseMutex();
+                m_locked = false;
+            }
 
 			if (0==m_memPointer || 0==m_memHandle)
 			{
 				throw new IOMonitorException(
 					"Unable to create shared memory. Make sure your operating system is supported.");
 			}
-			
-            if(m_locked)
-            {
-                m_memLock.ReleaseMutex();
-                m_locked = false;
-            }
 		}
 
 		~SharedMem() 
 		{
+			// The view and handle are shared by all instances; the last one releases them.
+			if (0 < Interlocked.Decrement(ref m_instanceCount))
+				return;
 			if (0 != m_memPointer)
 			{
 				WIN32API.UnmapViewOfFile(m_memPointer);

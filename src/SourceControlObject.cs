@@ -17,7 +17,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
 		{
 			m_layerName			= layerName;
 			m_globalEventName	= globalEventName;
-			m_sourceControl		= new Mutex(false,globalEventName,out m_ownIt);
+			m_sourceControl		= new Mutex(false,globalEventName);
 		}
 
 		public void EnableEvent(bool enable)
@@ -25,11 +25,11 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
 			m_sourceEnabled	= enable;
 			if (enable) 
 			{
-				m_sourceControl.WaitOne(0,false);
+				m_sourceEnabled = m_ownIt = m_sourceControl.WaitOne(0,false);
 			}	
 			else 
 			{
-				m_sourceControl.ReleaseMutex();
+				Release();
 			}	
 		}
 
@@ -41,13 +41,15 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
 
 		public void Release() 
 		{
-			m_sourceControl.ReleaseMutex();
+			if (m_ownIt)
+				m_sourceControl.ReleaseMutex();
+			m_ownIt = false;
 		}
 
 		public void ReleaseLayer(string layerName)
 		{
 			if (string.Compare(m_layerName,layerName,true)==0)
-				m_sourceControl.ReleaseMutex();	
+				Release();	
 		}
 	}
 

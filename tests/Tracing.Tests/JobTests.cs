@@ -186,6 +186,9 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing.Tests
 			Assert.Equal(1, mem[5]);
 			Find<ListView>(form, "lvMessages").Columns[4].Width = 333;
 			int height = form.monitor.MessageListViewHeight;
+			DropSharedMem();
+			GC.Collect();
+			GC.WaitForPendingFinalizers();
 			form.Close();
 			mem = File.ReadAllBytes(SharedName);
 			Assert.Equal(0, mem[4]);
@@ -195,6 +198,19 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing.Tests
 			Assert.Equal(333, Find<ListView>(form, "lvMessages").Columns[4].Width);
 		}
 
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		static void DropSharedMem()
+		{
+			new SharedMem();
+		}
+
+		[Fact]
+		public void SourceControlReleasesOnlyAHeldMutex()
+		{
+			SourceControlObject sourceControl = new SourceControlObject("Agilent VISA", Guid.NewGuid().ToString());
+			sourceControl.EnableEvent(false);
+			sourceControl.Release();
+		}
 
 		[Fact]
 		public void ListIsTrimmedToMaxDisplayItems()
