@@ -61,7 +61,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
         public bool TraceLayersChanged
         {
             get	{ return m_layersChanged; }
-            set	{ m_layersChanged = false; }
+            set	{ m_layersChanged = value; }
         }
     }
 }

@@ -18,7 +18,11 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
 		public void Add(IEventDataUnpacker unpacker)
 		{
 			if (!IsPresent(unpacker))
+			{
 				List.Add(unpacker);
+				m_supportedLayers = new string[0];
+				m_supportedLayerIDs = new int[0];
+			}
 		}
 
 		private bool IsPresent(IEventDataUnpacker unpacker)
