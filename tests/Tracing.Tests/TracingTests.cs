@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Agilent.TMFramework.InstrumentIO.Tracing.Tests
 {
-	public class JobTests : IDisposable
+	public class TracingTests : IDisposable
 	{
 		const string SharedName = "/dev/shm/Agilent_Shared_Trace_Memory_{924EF5BF-0D81-4b68-8814-362239404D5C}";
 		string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
