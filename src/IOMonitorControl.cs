@@ -308,7 +308,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
 			ListView.SelectedIndexCollection indices = this.lvMessages.SelectedIndices;
 			if (indices.Count > 0)
 			{
-				return (int)indices[0];
+				return indices[0];
 			}
 			// -1 means no message is selected.
 			return -1;
@@ -478,8 +478,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
 				if (lvMessages.FocusedItem.Index >= 0)
 				{
 					this._currentSelectionId = lvMessages.FocusedItem.SubItems[8].Text;
-					string uniqueMessageId = _currentSelectionId;
-					SelectedMessageIndexChangedEventArgs evtArgs = new SelectedMessageIndexChangedEventArgs(uniqueMessageId);
+					SelectedMessageIndexChangedEventArgs evtArgs = new SelectedMessageIndexChangedEventArgs(_currentSelectionId);
 					// The handler fills evtArgs with a title and the parameter items, and these
 					// are read back after the call returns.
 					this.SelectedMessageIndexChanged(this, evtArgs);
@@ -519,8 +518,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
 				// item 1.
 				string parameterName = (lvParameters.FocusedItem.SubItems[1].Text);
 
-				string uniqueMessageId = _currentSelectionId;
-				SelectedParameterIndexChangedEventArgs evtArgs = new SelectedParameterIndexChangedEventArgs(uniqueMessageId, parameterName);
+				SelectedParameterIndexChangedEventArgs evtArgs = new SelectedParameterIndexChangedEventArgs(_currentSelectionId, parameterName);
 				this.SelectedParameterIndexChanged(this, evtArgs);
 				
 				// Array data is shown on its own and stops the buffer handling.
@@ -630,8 +628,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
 
 				string parameterName = (lvParameters.FocusedItem.SubItems[1].Text);
 
-				string uniqueMessageId = _currentSelectionId;
-				SelectedParameterIndexChangedEventArgs evtArgs = new SelectedParameterIndexChangedEventArgs(uniqueMessageId, parameterName);
+				SelectedParameterIndexChangedEventArgs evtArgs = new SelectedParameterIndexChangedEventArgs(_currentSelectionId, parameterName);
 				this.SelectedParameterIndexChanged(this, evtArgs);
 				
 				if (evtArgs.isArrayData)

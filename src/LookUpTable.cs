@@ -17,7 +17,6 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
 
         public void AddItem(MainListViewItem lvitem, IEventData eventData)
         {
-            int hc = lvitem.GetHashCode();
             base.Add(lvitem,eventData);
         }
 

@@ -58,7 +58,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
 			public int maxParamSize;
 		}
 
-        // internal structure used to pupulate the win32 APIs
+        // internal structure used to populate the win32 APIs
 		internal struct SecurityAttribute
 		{
 			UInt16 nLength;
@@ -172,7 +172,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
 		public SharedMem()
 		{
 			Interlocked.Increment(ref m_instanceCount);
-			m_memLock		= new Mutex(false,"Agilent_Shared_Trace_Mutex_{924EF5BF-0D81-4b68-8814-362239404D5C}");
+			m_memLock		= new Mutex(false,ShareMemConst.GloballySharedMutex);
 
 			if (null != m_memLock && m_memLock.WaitOne(4000,true)) 
 			{
@@ -234,10 +234,8 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
                     unsafe
                     {
                         AgilentTraceDynamicData* pData = (AgilentTraceDynamicData*)m_memPointer;
-                        byte b1 = (globallyenabled?(byte)1:(byte)0);
-                        byte b2 = (newLayerEnabled?(byte)1:(byte)0);
-                        pData->globalEnable = b1;
-                        pData->newTraceLayersEnabled = b2;
+                        pData->globalEnable = (globallyenabled?(byte)1:(byte)0);
+                        pData->newTraceLayersEnabled = (newLayerEnabled?(byte)1:(byte)0);
                         pData->nVersion = ShareMemConst.AgilentTraceMemoryVersion;
                         pData->maxParamSize = 1000000;
                     }

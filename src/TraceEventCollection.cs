@@ -37,7 +37,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
             /// CollectionBase's own enumerator and not the hidden typed GetEnumerator, which
             /// returns this class and would recurse without end.
             /// </summary>
-            IEnumerable temp;
+            IEnumerable collection;
             /// <summary>
             /// Constructor
             /// </summary>
@@ -46,8 +46,8 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
             {
                 // The cast must happen before GetEnumerator is called so that the base list
                 // enumerator is the one returned.
-                this.temp = ((IEnumerable)(mappings));
-                this.baseEnumerator = temp.GetEnumerator();
+                this.collection = ((IEnumerable)(mappings));
+                this.baseEnumerator = collection.GetEnumerator();
             }
             /// <summary>
             /// Current item
@@ -277,18 +277,18 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
             // Tries to create the named event with the second argument set to 1. The auto reset
             // class passes 0 here, and that is the only difference between the two classes.
             IntPtr hEvent = (IntPtr)EventCreateWIN32API.CreateEvent(0, 1, initialState, name);
-            if ( hEvent == (IntPtr)0 )
+            if ( hEvent == IntPtr.Zero )
             {
                 // Reached only when creation returned a zero handle. It then tries to open an
                 // existing event with the same name.
-                hEvent = (IntPtr)EventCreateWIN32API.OpenEvent((uint)0x001F0003, 0, name);
+                hEvent = (IntPtr)EventCreateWIN32API.OpenEvent(0x001F0003, 0, name);
             }
-            if (hEvent != (IntPtr)0)
+            if (hEvent != IntPtr.Zero)
             {
                 // The managed event's own initial state mirrors initialState, which is treated as
                 // false only when it is exactly 0. Its handle is then replaced by the native one.
                 // If both native calls returned zero, the field stays null.
-                m_manualResetEvent = new System.Threading.ManualResetEvent((initialState == 0) ? false : true);
+                m_manualResetEvent = new System.Threading.ManualResetEvent(initialState != 0);
                 m_manualResetEvent.Handle = hEvent;
             }
         }
@@ -329,15 +329,15 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
             // Same create, then open, then wrap sequence as the manual reset class, but with 0 as
             // the second argument.
             IntPtr hEvent = (IntPtr)EventCreateWIN32API.CreateEvent(0, 0, initialState, name);
-            if ( hEvent == (IntPtr)0 )
+            if ( hEvent == IntPtr.Zero )
             {
-                hEvent = (IntPtr)EventCreateWIN32API.OpenEvent((uint)0x001F0003, 0, name);
+                hEvent = (IntPtr)EventCreateWIN32API.OpenEvent(0x001F0003, 0, name);
             }
-            if (hEvent != (IntPtr)0)
+            if (hEvent != IntPtr.Zero)
             {
                 // Any nonzero initialState counts as signaled. The wrapped handle replaces the one
                 // created here.
-                m_autoResetEvent = new System.Threading.AutoResetEvent((initialState == 0) ? false : true);
+                m_autoResetEvent = new System.Threading.AutoResetEvent(initialState != 0);
                 m_autoResetEvent.Handle = hEvent;
             }
         }
@@ -404,11 +404,10 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
                     CopyStringArray(eventDataUnpacker.HelpFilePaths, ref m_helpFilePaths);
                 }
             }
-            catch (Exception  excpt)
+            catch (Exception)
             {
-                // The exception is caught and its message is only kept in a local, so construction
-                // never throws. A failure can leave m_defaultUnpacker null.
-                string exceptionMessage = excpt.Message;
+                // The exception is caught, so construction never throws. A failure can leave
+                // m_defaultUnpacker null.
             }
         }
 
@@ -530,7 +529,6 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
                 doc.LoadXml(xmlEventData);
                 System.Xml.XmlElement rootNode = doc.DocumentElement;
                 System.Xml.XmlNodeList nodeList = rootNode.ChildNodes;
-                int nodeLength = nodeList.Count;
                 // Only a root element carrying a TraceSource attribute is unpacked. Its value is
                 // passed to the unpacker as the source.
                 if (rootNode != null && rootNode.HasAttribute("TraceSource"))
@@ -761,9 +759,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
                 holder[i] = string.Copy(source[source_index++]);
             }
 
-            // Only the assignment of holder takes effect. The caller's variable now refers to the
-            // combined array through the ref parameter.
-            dest = new string[length];
+            // The caller's variable now refers to the combined array through the ref parameter.
             dest = holder;
         }
 
@@ -817,7 +813,6 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
             {
                 // Any load, scan or creation error is swallowed. The method then returns whatever
                 // instance had been created so far, which may be null.
-                ;
             }
             return iedUnpacker;
         }

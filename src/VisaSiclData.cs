@@ -357,7 +357,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
                                     {
                                         try
                                         {
-                                            m_retVal    =   Int32.Parse( m_paramValueString ); ;
+                                            m_retVal    =   Int32.Parse( m_paramValueString );
                                         }
                                         catch
                                         {
@@ -554,7 +554,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
                 string ret  =   "";
                 try
                 {
-                    if( which == (int)ParmConst.ExitParmIndex )
+                    if( which == ParmConst.ExitParmIndex )
                     {
                         if( !m_isOutParam )
                             return ret;
@@ -562,7 +562,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
                             return ret;
                     }
                     string inOrOutParam =   m_inOutValueString[ which ];
-                    if( !( which == (int)ParmConst.EnterParmIndex  &&  m_isRetVal ) )
+                    if( !( which == ParmConst.EnterParmIndex  &&  m_isRetVal ) )
                     {
                         if( inOrOutParam.Length > 0 )
                             ret =   inOrOutParam;
@@ -619,18 +619,18 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
             public string GetBinHexData( int inOrOut )
             {
                 string   ret     =   String.Empty;
-                if( inOrOut == (int)ParmConst.EnterParmIndex )
+                if( inOrOut == ParmConst.EnterParmIndex )
                      ret =   m_inBinHexData;
-                else if( inOrOut == (int)ParmConst.ExitParmIndex )
+                else if( inOrOut == ParmConst.ExitParmIndex )
                      ret =   m_outBinHexData;
                 return ret;
             }
             public string[] GetArrayData( int inOrOut )
             {
                 string[]   ret     =   new string[0];
-                if( inOrOut == (int)ParmConst.EnterParmIndex )
+                if( inOrOut == ParmConst.EnterParmIndex )
                      ret =   m_inOutArrayValues[0];
-                else if( inOrOut == (int)ParmConst.ExitParmIndex )
+                else if( inOrOut == ParmConst.ExitParmIndex )
                      ret =   m_inOutArrayValues[1];
                 return ret;
             }
@@ -663,7 +663,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
                     //convert the data.
                     for( int i =0; i < maxSize; i++ )
                     {
-                        ba[i]  =   (byte)Byte.Parse( binHex.Substring(i*2, 2), NumberStyles.AllowHexSpecifier );
+                        ba[i]  =   Byte.Parse( binHex.Substring(i*2, 2), NumberStyles.AllowHexSpecifier );
                         char   ch   =   (char)ba[i];
                         if( Char.IsControl( ch )  ||  !(Char.IsLetterOrDigit( ch ) || Char.IsPunctuation( ch ) || Char.IsSymbol( ch ) || Char.IsSeparator( ch ) ) )
                             ba[i]   =   (byte)UnprintingChar;
@@ -682,7 +682,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
                     if( m_hasBinHexData )
                     {
                         string binHex;
-                        if( whichBuffer == (int)ParmConst.EnterParmIndex )
+                        if( whichBuffer == ParmConst.EnterParmIndex )
                             binHex   =   m_binHexData;
                         else
                             binHex   =   m_outBinHexData;
@@ -723,7 +723,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
                             hx      =   binHex.Substring( binCount, 2 );
                             binCount +=   2;
                             binText +=  " " + hx;
-                            ba[j]    =   (byte)Byte.Parse( hx, NumberStyles.AllowHexSpecifier );
+                            ba[j]    =   Byte.Parse( hx, NumberStyles.AllowHexSpecifier );
                         }
                     }
                     ret[i]  =   new string[3];
@@ -910,7 +910,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
         {
             get
             {
-                return (Int32)m_returnStatus;
+                return m_returnStatus;
             }
             set
             {
@@ -955,14 +955,14 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
             try
             {
                 string xmlElementName   =   entryData.m_xmlElmTypeName;
-                int inOrOut = (int)ParmConst.EnterParmIndex;
+                int inOrOut = ParmConst.EnterParmIndex;
 
                 if( entryData.m_merged  &&  !undoMerge )
                     xmlElementName   =   MethodComplete;  
                 else if( entryData.IsExitEvent )
                 {
 	                xmlElementName  =  entryData.m_xmlElmTypeName;
-	                inOrOut =  (int)ParmConst.ExitParmIndex;
+	                inOrOut =  ParmConst.ExitParmIndex;
                 }                
                 writer.WriteStartElement( xmlElementName );
 
@@ -984,9 +984,9 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
                 foreach( VisaSiclParam vsp  in  entryData.m_params)
                 {
                     writer.WriteStartElement( "Parameter" );
-                    orignalParamType    =   vsp.OriginalParamType((int)ParmConst.EnterParmIndex);
+                    orignalParamType    =   vsp.OriginalParamType(ParmConst.EnterParmIndex);
                     if( vsp.IsOutParam )
-                        orignalParamType    =   vsp.OriginalParamType((int)ParmConst.ExitParmIndex);
+                        orignalParamType    =   vsp.OriginalParamType(ParmConst.ExitParmIndex);
                     writer.WriteAttributeString( "Name",            vsp.ParamName );
                     writer.WriteAttributeString( "RetVal",          vsp.HasReturnValue.ToString() );
                     writer.WriteAttributeString( "InParam",         vsp.IsInParam.ToString() );
@@ -1012,10 +1012,10 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
             if( vsp.IsInParam  &&  vsp.IsOutParam )
             {
                 writer.WriteStartElement( "InValue" );
-                isSuccess   =   DumpInOrOutDataToXml( vsp, writer, (int)ParmConst.EnterParmIndex );
+                isSuccess   =   DumpInOrOutDataToXml( vsp, writer, ParmConst.EnterParmIndex );
                 writer.WriteEndElement();
                 writer.WriteStartElement( "OutValue" );
-                isSuccess   =   DumpInOrOutDataToXml( vsp, writer, (int)ParmConst.ExitParmIndex );
+                isSuccess   =   DumpInOrOutDataToXml( vsp, writer, ParmConst.ExitParmIndex );
                 writer.WriteEndElement();
                 writer.Flush();
             }
@@ -1065,9 +1065,9 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
                     else if( vsp.IsInParam  &&  vsp.IsOutParam )
                         valAsText   =   vsp.ParamValueString( inOrOut );
                     else if( vsp.IsInParam )
-                        valAsText   =   vsp.ParamValueString( (int)ParmConst.EnterParmIndex);
+                        valAsText   =   vsp.ParamValueString( ParmConst.EnterParmIndex);
                     else
-                        valAsText   =   vsp.ParamValueString( (int)ParmConst.ExitParmIndex);
+                        valAsText   =   vsp.ParamValueString( ParmConst.ExitParmIndex);
 
                 }   // original data from unmerged collection
                 else if( vsp.IsOutParam  &&  vsp.HasReturnValue )
@@ -1200,9 +1200,9 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
                     if( m_hResult >= 0 )
                         return 0;
                     else
-                        return (Int32)m_hResult;
+                        return m_hResult;
                 }
-                return (Int32)m_hResult;
+                return m_hResult;
             }
         }
         public int    WarningLevel
@@ -1279,8 +1279,8 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
                 ret[i][0]           =  vsp.ParamName;
                 ret[i][1]           =  vsp.ParamTypeName;
 
-                enterTimeOutTimeString  =   vsp.ParamValueString( (int)ParmConst.EnterParmIndex );
-                exitTimeOnlyString      =   vsp.ParamValueString( (int)ParmConst.ExitParmIndex );
+                enterTimeOutTimeString  =   vsp.ParamValueString( ParmConst.EnterParmIndex );
+                exitTimeOnlyString      =   vsp.ParamValueString( ParmConst.ExitParmIndex );
                 if( exitTimeOnlyString.Length > 0 )
                 {
                     if( enterTimeOutTimeString.Length > 0 )
@@ -1378,7 +1378,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
                     matchParm.Merge( p );
             }
             vsd.m_merged        =   true;
-            m_exitEventData     =   (VisaSiclData)ed;
+            m_exitEventData     =   vsd;
             this.m_merged       =   true;
 
             return this.m_merged;
@@ -1454,7 +1454,6 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
                     case AgilentTraceEvent.MethodComplete:
                         foreach( XmlAttribute attr in attrs )
                         {
-                            string nameLower    =   attr.Name.ToLower();
                             GetCommonAttr( attr );
                         }
                         break;
@@ -1489,7 +1488,6 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
                     case AgilentTraceEvent.MethodComplete:
                         foreach( XmlAttribute attr in attrs )
                         {
-                            string nameLower    =   attr.Name.ToLower();
                             GetCommonXMLAttr( attr );
                         }
                         break;
