@@ -348,12 +348,12 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
 				return 0;
 			// Sub item 8 has no column among the eight message columns; it holds the numeric id
 			// that orders the list.
-			long curItemIndex = long.Parse(lvItem.SubItems[8].Text);
+			long newItemId = long.Parse(lvItem.SubItems[8].Text);
 			for (int i = this.lvMessages.Items.Count - 1; i >= 0; i--)
 			{
 				ListViewItem lvItemCurPos = this.lvMessages.Items[i];
-				long tempItemIndex = long.Parse(lvItemCurPos.SubItems[8].Text);
-				if (curItemIndex >=  tempItemIndex)
+				long rowItemId = long.Parse(lvItemCurPos.SubItems[8].Text);
+				if (newItemId >=  rowItemId)
 				{
 					return i+1;
 				}
@@ -428,12 +428,12 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
 		{
 			// Matches the id as exact text, so equal numbers written differently do not match; the
 			// search runs from the end, where recent rows are.
-			string curItemIndex = lvItem.SubItems[8].Text;
+			string itemId = lvItem.SubItems[8].Text;
 			for (int i = this.lvMessages.Items.Count - 1; i >= 0; i--)
 			{
 				ListViewItem lviTemp = this.lvMessages.Items[i];
-				string tempItemIndex = lviTemp.SubItems[8].Text;
-						if (curItemIndex == tempItemIndex)
+				string rowItemId = lviTemp.SubItems[8].Text;
+						if (itemId == rowItemId)
 						{
 							return i;
 						}
@@ -469,7 +469,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
 				this._listviewChanged = true;
 		}
 		
-		private void lvMain_SelectedIndexChanged(object sender, System.EventArgs e)
+		private void lvMessages_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			// Uses the focused row rather than the selection, so with several rows selected the
 			// details follow focus.
@@ -1154,7 +1154,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
 			this.lvMessages.SmallImageList = this.imagesEventStatus;
 			this.lvMessages.UseCompatibleStateImageBehavior = false;
 			this.lvMessages.View = System.Windows.Forms.View.Details;
-			this.lvMessages.SelectedIndexChanged += new System.EventHandler(this.lvMain_SelectedIndexChanged);
+			this.lvMessages.SelectedIndexChanged += new System.EventHandler(this.lvMessages_SelectedIndexChanged);
 			// 
 			// imagesEventStatus
 			// 

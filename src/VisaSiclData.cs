@@ -980,18 +980,18 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
                 if( entryData.IsMergedData || entryData.IsExitEvent )
                     writer.WriteAttributeString( "ElapsedNS",   entryData.m_elapsedNS );
 
-                string orignalParamType;
+                string originalParamType;
                 foreach( VisaSiclParam vsp  in  entryData.m_params)
                 {
                     writer.WriteStartElement( "Parameter" );
-                    orignalParamType    =   vsp.OriginalParamType(ParmConst.EnterParmIndex);
+                    originalParamType   =   vsp.OriginalParamType(ParmConst.EnterParmIndex);
                     if( vsp.IsOutParam )
-                        orignalParamType    =   vsp.OriginalParamType(ParmConst.ExitParmIndex);
+                        originalParamType   =   vsp.OriginalParamType(ParmConst.ExitParmIndex);
                     writer.WriteAttributeString( "Name",            vsp.ParamName );
                     writer.WriteAttributeString( "RetVal",          vsp.HasReturnValue.ToString() );
                     writer.WriteAttributeString( "InParam",         vsp.IsInParam.ToString() );
                     writer.WriteAttributeString( "OutParam",        vsp.IsOutParam.ToString() );
-                    writer.WriteAttributeString( "ParamType",       orignalParamType );
+                    writer.WriteAttributeString( "ParamType",       originalParamType );
                     DumpDataToXml( vsp, writer, inOrOut );
                     writer.WriteEndElement();
                 }
@@ -1269,8 +1269,8 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
             hasmoredata  =  new bool[ m_params.Count ];
 
             int i   =   0;
-            string enterTimeOutTimeString;
-            string exitTimeOnlyString;
+            string enterValueString;
+            string exitValueString;
 
             foreach( VisaSiclParam vsp  in  this.m_params )
             {
@@ -1279,26 +1279,26 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
                 ret[i][0]           =  vsp.ParamName;
                 ret[i][1]           =  vsp.ParamTypeName;
 
-                enterTimeOutTimeString  =   vsp.ParamValueString( ParmConst.EnterParmIndex );
-                exitTimeOnlyString      =   vsp.ParamValueString( ParmConst.ExitParmIndex );
-                if( exitTimeOnlyString.Length > 0 )
+                enterValueString  =   vsp.ParamValueString( ParmConst.EnterParmIndex );
+                exitValueString   =   vsp.ParamValueString( ParmConst.ExitParmIndex );
+                if( exitValueString.Length > 0 )
                 {
-                    if( enterTimeOutTimeString.Length > 0 )
-                        ret[i][2]       =  enterTimeOutTimeString +"/"+ exitTimeOnlyString;
+                    if( enterValueString.Length > 0 )
+                        ret[i][2]       =  enterValueString +"/"+ exitValueString;
                     else
-                        ret[i][2]       =  exitTimeOnlyString;
+                        ret[i][2]       =  exitValueString;
                 }
                 else
                 {
-                    ret[i][2]           =  enterTimeOutTimeString;
+                    ret[i][2]           =  enterValueString;
                     if( vsp.IsOutParam )
                     {
-                        if( enterTimeOutTimeString.Length == 0 )
+                        if( enterValueString.Length == 0 )
                             ret[i][2]   +=  "*" ;
                         else
                             ret[i][2]   +=  "/*";
                     }
-                    else if( 0 == enterTimeOutTimeString.Length  &&  vsp.IsInParam )
+                    else if( 0 == enterValueString.Length  &&  vsp.IsInParam )
                         ret[i][2]   +=  "*";
 
                 }
